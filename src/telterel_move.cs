@@ -1,0 +1,38 @@
+using System;
+
+using Boo.Lang.Runtime;
+
+using UnityEngine;
+
+using UnityScript.Lang;
+
+
+[Serializable]
+public class telterel_move : MonoBehaviour {
+    public Material mat;
+    public GUIStyle Speed_display;
+    public GUIStyle raftar_display;
+    private float mango;
+    public virtual void Start() {
+        float offset_ = 0;
+        Vector2 v = mat.mainTextureOffset;
+        v.x = offset_;
+        mat.mainTextureOffset = v;
+    }
+    public virtual void Update() {
+        Debug.Log(Move.speedo);
+        // Scroll rate is the speed divided by 6000, then scaled by frame time, so the texture
+        // moves faster as the car does.
+        mango = Move.speedo / 6000;
+        float offset_ = mat.mainTextureOffset.x + Time.deltaTime * mango;
+        Vector2 v = mat.mainTextureOffset;
+        v.x = offset_;
+        mat.mainTextureOffset = v;
+    }
+    /// <summary>
+    /// Shows the same speed value the scroll uses.
+    /// </summary>
+    public virtual void OnGUI() => 	GUI.Label(new Rect(10, 10, 200, 70) ,RuntimeServices.op_Addition("Speed: ", Move.speedo), raftar_display);
+    public virtual void Main() {
+    }
+}
