@@ -20,10 +20,10 @@ public class telterel_move : MonoBehaviour {
         mat.mainTextureOffset = v;
     }
     public virtual void Update() {
-        Debug.Log(Move.speedo);
+        Debug.Log(Move_main.CurrentSpeed);
         // Scroll rate is the speed divided by 6000, then scaled by frame time, so the texture
         // moves faster as the car does.
-        mango = Move.speedo / 6000;
+        mango = Move_main.CurrentSpeed / 6000f;
         float offset_ = mat.mainTextureOffset.x + Time.deltaTime * mango;
         Vector2 v = mat.mainTextureOffset;
         v.x = offset_;
@@ -32,7 +32,7 @@ public class telterel_move : MonoBehaviour {
     /// <summary>
     /// Shows the same speed value the scroll uses.
     /// </summary>
-    public virtual void OnGUI() => 	GUI.Label(new Rect(10, 10, 200, 70) ,RuntimeServices.op_Addition("Speed: ", Move.speedo), raftar_display);
+    public virtual void OnGUI() => 	GUI.Label(new Rect(10, 10, 200, 70) ,RuntimeServices.op_Addition("Speed: ", Move_main.CurrentSpeed), raftar_display);
     public virtual void Main() {
     }
 }
