@@ -126,7 +126,7 @@ public class Move_main : MonoBehaviour {
                 Wheels[i].rigidbody.freezeRotation = false;
             }
         }
-        if (Input.GetKey(KeyCode.R)) Application.LoadLevel(Application.loadedLevel);
+        if (Input.GetKey(KeyCode.R) || (Reset == iPhone_)) Application.LoadLevel(Application.loadedLevel);
         if (Input.GetKey(KeyCode.Z) || (CarFlip == iPhone_)) FlipCar();
     }
     public virtual void FlipCar() {
