@@ -12,7 +12,7 @@ public class telterel_move : MonoBehaviour {
     public Material mat;
     public GUIStyle Speed_display;
     public GUIStyle raftar_display;
-    private float mango;
+    private float scrollRate;
     public virtual void Start() {
         float offset_ = 0;
         Vector2 v = mat.mainTextureOffset;
@@ -23,8 +23,8 @@ public class telterel_move : MonoBehaviour {
         Debug.Log(Move_main.CurrentSpeed);
         // Scroll rate is the speed divided by 6000, then scaled by frame time, so the texture
         // moves faster as the car does.
-        mango = Move_main.CurrentSpeed / 6000f;
-        float offset_ = mat.mainTextureOffset.x + Time.deltaTime * mango;
+        scrollRate = Move_main.CurrentSpeed / 6000f;
+        float offset_ = mat.mainTextureOffset.x + Time.deltaTime * scrollRate;
         Vector2 v = mat.mainTextureOffset;
         v.x = offset_;
         mat.mainTextureOffset = v;
