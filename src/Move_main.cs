@@ -69,11 +69,10 @@ public class Move_main : MonoBehaviour {
         CalculateVelocity();
     }
     public virtual void FixedUpdate() {
-        var normal_ = true;
         CalculateVelocity();
         GetUserInput();
         GetCurrentspeed();
-        if (UserControlled == normal_) {
+        if (UserControlled) {
             for (var i = 0; i <= Wheels.Length - 1; i++) {
                 // Torque is Velocity divided by radius, so smaller wheels get more torque per unit
                 // of Velocity.
@@ -113,10 +112,9 @@ public class Move_main : MonoBehaviour {
         CarMoveLeft = false;
     }
     public virtual void GetUserInput() {
-        var iPhone_ = true;
         // A set CarHandbrake flag keeps the wheels locked until a frame without it; the else
         // branch clears it.
-        if (Input.GetKey(KeyCode.Space) || (CarHandbrake == iPhone_)) {
+        if (Input.GetKey(KeyCode.Space) || CarHandbrake) {
             for (var i = 0; i <= Wheels.Length - 1; i++) {
                 Wheels[i].rigidbody.freezeRotation = true;
             }
@@ -126,8 +124,8 @@ public class Move_main : MonoBehaviour {
                 Wheels[i].rigidbody.freezeRotation = false;
             }
         }
-        if (Input.GetKey(KeyCode.R) || (Reset == iPhone_)) Application.LoadLevel(Application.loadedLevel);
-        if (Input.GetKey(KeyCode.Z) || (CarFlip == iPhone_)) FlipCar();
+        if (Input.GetKey(KeyCode.R) || Reset) Application.LoadLevel(Application.loadedLevel);
+        if (Input.GetKey(KeyCode.Z) || CarFlip) FlipCar();
     }
     public virtual void FlipCar() {
         // Rebuilding the rotation from only the forward axis drops roll, setting the car upright.

@@ -15,8 +15,7 @@ public class weightShift : MonoBehaviour {
         // Sideways tilt drives the torque; tilts between -0.1 and 0.1 lock rotation so the car
         // holds its angle.
         var accZ = Input.acceleration.x;
-        var iPhone_ = -0.1f >= accZ;
-        if (iPhone_ || (accZ >= 0.1f)) {
+        if ((-0.1f >= accZ) || (accZ >= 0.1f)) {
             GetComponent<Rigidbody>().freezeRotation = false;
             GetComponent<Rigidbody>().AddTorque(Vector3.back * accZ * 1300);
         } else {
