@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using UnityScript.Lang;
-
 
 [Serializable]
 public class SmoothFollow2D : MonoBehaviour {

@@ -4,8 +4,6 @@ using Boo.Lang.Runtime;
 
 using UnityEngine;
 
-using UnityScript.Lang;
-
 
 [Serializable]
 public class telterel_move : MonoBehaviour {

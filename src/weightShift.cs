@@ -1,10 +1,6 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
-
-using UnityScript.Lang;
 
 
 [Serializable]

@@ -132,8 +132,3 @@ namespace Boo.Lang.Runtime {
         public static string op_Addition(string lhs, object rhs) => lhs + rhs;
     }
 }
-
-namespace UnityScript.Lang {
-    // A type makes the namespace that the scripts name resolve.
-    internal class Marker { }
-}
