@@ -1,7 +1,5 @@
 using System;
 
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 
@@ -30,7 +28,7 @@ public class telterel_move : MonoBehaviour {
     /// <summary>
     /// Shows the same speed value the scroll uses.
     /// </summary>
-    public virtual void OnGUI() => 	GUI.Label(new Rect(10, 10, 200, 70) ,RuntimeServices.op_Addition("Speed: ", Move_main.CurrentSpeed), raftar_display);
+    public virtual void OnGUI() => 	GUI.Label(new Rect(10, 10, 200, 70) ,"Speed: " + Move_main.CurrentSpeed, raftar_display);
     public virtual void Main() {
     }
 }

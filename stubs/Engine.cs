@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine and Boo.Lang's one call: the members the scripts use and the
+// A stand-in for the Unity engine: the members the scripts use and the
 // state an engine's part sets. No physics, no renderer.
 using System;
 using System.Collections.Generic;
@@ -124,11 +124,5 @@ namespace UnityEngine {
 
     public class RequireComponent : Attribute {
         public RequireComponent(Type type) { }
-    }
-}
-
-namespace Boo.Lang.Runtime {
-    public static class RuntimeServices {
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
     }
 }
